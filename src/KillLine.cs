@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class KillLine : MonoBehaviour
+{
+    private void Awake()
+    {
+        BlackBoard.KillLine = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MaxLine : MonoBehaviour
+{
+    private void Awake()
+    {
+        BlackBoard.MaxLine = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MinLine : MonoBehaviour
+{
+    private void Awake()
+    {
+        BlackBoard.MinLine = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpeedLine : MonoBehaviour
+{
+    private void Awake()
+    {
+        BlackBoard.SpeedLine = this;
+    }
+}
