@@ -28,6 +28,7 @@ public class MapManager : MonoBehaviour
 
         if (progress < 1)
         {
+            // The caravan stands at this point; the next drive goes to the one after it.
             int point = Mathf.RoundToInt(progress * (mapData.poitsus.Count - 1));
             BlackBoard.DriveGameManager.StartDriveLevel(mapData.poitsus[point + 1]);
         }
