@@ -64,8 +64,7 @@ public class Pulsate : MonoBehaviour
         // A Spin component owns the rotation, so the curve does not overwrite it.
         if(GetComponent<Spin>() == false)
         {
-            // magnitudeMult also scales startAngle, so a nonzero start angle is not kept.
-            transform.localEulerAngles =  new Vector3(0, 0, startAngle + curveRot.Evaluate(time)) * magnitudeMult;
+            transform.localEulerAngles =  new Vector3(0, 0, startAngle + curveRot.Evaluate(time) * magnitudeMult);
         }
     }
 }

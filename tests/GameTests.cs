@@ -352,6 +352,11 @@ public class GameTests
         Play("wait 0.25");
         Assert.Equal(.5f, sprite.color.a, 2);
         Assert.NotEqual(new Vector3(-10, 0), Find<Pulsate>().transform.localPosition);
+
+        Transform bush = Object.Instantiate(Find<Pulsate>().gameObject).transform;
+        bush.localEulerAngles = new Vector3(0, 0, 30);
+        Play("wait 0.1");
+        Assert.InRange(bush.localEulerAngles.z, 30, 30.1f);
     }
 
     [Fact]
