@@ -25,7 +25,7 @@ public class StuffSpawner : MonoBehaviour
 
         // Blends between the two intervals by run progress, plus a random offset of up to plus or
         // minus randomInterval.
-        interval = progress * startInterval + (1 - progress) * endInterval + 2 * (Random.value - .5f) * randomInterval;
+        interval = (1 - progress) * startInterval + progress * endInterval + 2 * (Random.value - .5f) * randomInterval;
         // With the defaults this keeps the gap between 2.5 and 40 distance units.
         interval = Mathf.Clamp(interval, endInterval * .5f, startInterval * 2);
     }
@@ -50,7 +50,7 @@ public class StuffSpawner : MonoBehaviour
             // Here progress is measured against a fixed 1000 rather than goalDistance as in Start.
             float progress = BlackBoard.DriveGameManager.traveledDistance / 1000;
 
-            interval = progress * startInterval + (1 - progress) * endInterval + 2 * (Random.value - .5f) * randomInterval;
+            interval = (1 - progress) * startInterval + progress * endInterval + 2 * (Random.value - .5f) * randomInterval;
             interval = Mathf.Clamp(interval, endInterval * .5f, startInterval * 2);
 
             if (item != null)

@@ -113,7 +113,10 @@ public class GameTests
     public void Job3_TheRoadScrollsItemsAndTheWaterFollowsUntilTheKillLine()
     {
         Drive(300);
-        Play("wait 3");
+        // The spawner's gaps start near its start interval of 20 units: one item in the first 28.
+        Play("wait 1.4");
+        Assert.Single(Object.FindObjectsOfType<Stuff>());
+        Play("wait 1.6");
 
         Assert.Equal(181 * 20 / 60f, Manager.traveledDistance, 2);
         Assert.Equal(181 * 15 / 60f, Manager.waterPosition, 2);
