@@ -54,9 +54,9 @@ public class AttachmentOwner : MonoBehaviour
             // Reparents and places every attachment each frame so it stays on this car at its
             // offset and angle.
             attachment.transform.SetParent(gameObject.transform);
-            attachment.transform.localPosition = Vector3.zero + attachment.GetComponent<Attachment>().offset;
+            attachment.transform.localPosition = attachment.offset;
             Vector3 angle = attachment.transform.localEulerAngles;
-            angle.z = attachment.GetComponent<Attachment>().angle;
+            angle.z = attachment.angle;
             attachment.transform.localEulerAngles = angle;
         }
     }
@@ -77,9 +77,9 @@ public class AttachmentOwner : MonoBehaviour
                 
                 if (sameType != null)
                 {
-                    foreach (AttachmentSounds buyrealm in sameType.GetComponentsInChildren<AttachmentSounds>())
+                    foreach (AttachmentSounds sounds in sameType.GetComponentsInChildren<AttachmentSounds>())
                     {
-                        buyrealm.noYou();
+                        sounds.noYou();
                     }
                     // Detaching the old one lets the pickup see it as dropped and take it back.
                     sameType.transform.SetParent(null);
@@ -93,9 +93,9 @@ public class AttachmentOwner : MonoBehaviour
                 newAttachment.pickup();
                 newAttachment.transform.SetParent(gameObject.transform);
 
-                foreach (AttachmentSounds takeyou in newAttachment.GetComponentsInChildren<AttachmentSounds>())
+                foreach (AttachmentSounds sounds in newAttachment.GetComponentsInChildren<AttachmentSounds>())
                 {
-                    takeyou.gotYou();
+                    sounds.gotYou();
                 }
             }
         }

@@ -25,9 +25,9 @@ public class BumperAttachment : MonoBehaviour
         Obstacle obstacle = collider.gameObject.GetComponentInChildren<Obstacle>();
         if (obstacle != null)
         {
-            AttachmentKind attachment = GetComponent<Attachment>().attachmentKind;
+            AttachmentKind attachmentKind = GetComponent<Attachment>().attachmentKind;
             // Only obstacles that list this attachment's kind are destroyed.
-            if(obstacle.canDestroy(attachment))
+            if(obstacle.canDestroy(attachmentKind))
             {
                 obstacle.kaboom();
                 // The sound plays through the car's AudioSource; it needs an AttachmentSounds on
