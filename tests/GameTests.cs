@@ -77,7 +77,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job1_CarsThatHonkTogetherOnTheStartBoxStartTheFirstDrive()
+    public void CarsThatHonkTogetherOnTheStartBoxStartTheFirstDrive()
     {
         Play("Vertical0 1", "Vertical1 1", "wait 1", "Vertical0 0", "Vertical1 0", "wait 1");
         Transform camera = Find<StartMenuCamera>().transform;
@@ -92,7 +92,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job2_TheHornWaitsOutItsCooldownAndAHornAttachmentGivesTheLongerSuperHorn()
+    public void TheHornWaitsOutItsCooldownAndAHornAttachmentGivesTheLongerSuperHorn()
     {
         Assert.Contains("sound: horn", Honk(0));
         Assert.DoesNotContain("sound: horn", Honk(0));
@@ -110,7 +110,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job3_TheRoadScrollsItemsAndTheWaterFollowsUntilTheKillLine()
+    public void TheRoadScrollsItemsAndTheWaterFollowsUntilTheKillLine()
     {
         Drive(300);
         // The spawner's gaps start near its start interval of 20 units: one item in the first 28.
@@ -126,7 +126,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job4_TheMinimapAndTheWaterShowHowFarTheCaravanAndTheWaterAre()
+    public void TheMinimapAndTheWaterShowHowFarTheCaravanAndTheWaterAre()
     {
         Drive(300);
         Play("wait 5");
@@ -139,7 +139,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job5_ACarTakesAnAttachmentAndSwapsItBackIntoAPickupOfTheSameType()
+    public void ACarTakesAnAttachmentAndSwapsItBackIntoAPickupOfTheSameType()
     {
         ShowPrizes("plow circceli");
         string output = MoveTo(0, Pickup(AttachmentKind.Plow));
@@ -186,7 +186,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job6_ABumperSmashesTheObstaclesThatListItsKindOnly()
+    public void ABumperSmashesTheObstaclesThatListItsKindOnly()
     {
         ShowPrizes("plow");
         MoveTo(0, Pickup(AttachmentKind.Plow));
@@ -208,7 +208,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job7_APaintShopPaintsTheCarThatTouchesItWithAPair()
+    public void APaintShopPaintsTheCarThatTouchesItWithAPair()
     {
         PainShop shop = Find<PainShop>();
         string output = MoveTo(0, shop);
@@ -221,7 +221,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job8_AtTheGoalTheEndPieceComesAndACarTouchingItLoadsTheEvent()
+    public void AtTheGoalTheEndPieceComesAndACarTouchingItLoadsTheEvent()
     {
         Drive(20);
         Play("wait 1.05");
@@ -235,7 +235,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job9_ThePlayersHonkOnAnAnswerToGetItsFeedbackAndPrize()
+    public void ThePlayersHonkOnAnAnswerToGetItsFeedbackAndPrize()
     {
         Manager.SetActiveCarsAndReset(new List<CarController> { Car(0) });
         Manager.StartDriveLevel(new DriveLevelData());
@@ -273,7 +273,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_ThePrizesShowAndTheArrowMovesTheMapToTheNextDrive()
+    public void ThePrizesShowAndTheArrowMovesTheMapToTheNextDrive()
     {
         ShowPrizes("plow tyyny");
         Assert.Equal(new[] { "Plow", "Cushion" }, Object.FindObjectsOfType<Attachment>().Select(a => a.gameObject.name));
@@ -323,7 +323,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_TheEngineSoundStartsAndFollowsTheRoadSpeedUntilItIsDestroyed()
+    public void TheEngineSoundStartsAndFollowsTheRoadSpeedUntilItIsDestroyed()
     {
         StartupKolonel kolonel = Find<StartupKolonel>();
         AudioSource engine = kolonel.GetComponent<AudioSource>();
@@ -340,7 +340,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_EffectsSpinPulsePulsateAndFade()
+    public void EffectsSpinPulsePulsateAndFade()
     {
         Transform star = Find<Spin>().transform;
         float angle = star.localEulerAngles.z;
@@ -363,7 +363,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_TempMovePlayerDrivesAndHonksForPlayerZero()
+    public void TempMovePlayerDrivesAndHonksForPlayerZero()
     {
         GameObject mover = new GameObject("Mover");
         mover.AddComponent<Rigidbody2D>();
